@@ -425,7 +425,8 @@ public class gameManage : MonoBehaviour {
             int tmpScore=PlayerPrefs.GetInt("score");
             if(tmpScore>=20000){
                 gameExBtn.SetActive(true);
-            }else if(tmpScore>=5000){
+            }
+            if(tmpScore>=5000){
                 //COOLブースト解禁
                 addSpdBtns[0].SetActive(true);
                 addSpdBtns[1].SetActive(true);
