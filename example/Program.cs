@@ -26,8 +26,8 @@ public static class Game {
 	static readonly Dictionary<string, (Func<bool> shown, Action tap)> buttons = new Dictionary<string, (Func<bool>, Action)> {
 		["jp"] = (Language, () => language.chooseJp()),
 		["en"] = (Language, () => language.chooseEn()),
-		["start"] = (Title, () => { manage.seLargeEnter(); manage.twGame.PlayForward(); manage.twDistLabel.PlayForward(); manage.gameStart(); }),
-		["ex"] = (() => Title() && manage.gameExBtn.activeSelf, () => { manage.seLargeEnter(); manage.twGame.PlayForward(); manage.twDistLabel.PlayForward(); manage.gameStartEx(); }),
+		["start"] = (Title, () => Begin(manage.gameStart)),
+		["ex"] = (() => Title() && manage.gameExBtn.activeSelf, () => Begin(manage.gameStartEx)),
 		["left"] = (InMain, () => Hold(laneBtns[0], laneBtns[1])),
 		["right"] = (InMain, () => Hold(laneBtns[1], laneBtns[0])),
 		["center"] = (InMain, () => { foreach(moveBtn b in held.ToArray()) Press(b, false); }),
@@ -113,6 +113,14 @@ public static class Game {
 		}
 	}
 
+	// a start button: the game panel comes in
+	static void Begin(Action start){
+		manage.seLargeEnter();
+		manage.twGame.PlayForward();
+		manage.twDistLabel.PlayForward();
+		start();
+	}
+
 	// a finger down on one button, lifted from the other
 	static void Hold(moveBtn down, moveBtn up){
 		if(up != null && held.Contains(up)){
@@ -147,8 +155,7 @@ public static class Game {
 				.Select(o => (o.GetComponent<TextMesh>() != null ? "sign " + o.GetComponent<TextMesh>().text + " overhead" : o.tag + " " + Lane(o.transform.position.x))
 					+ $" {o.transform.position.z + 2.13f:0}m");
 			s.AppendLine("ahead: " + string.Join(", ", ahead));
-			AudioSource bgm = SoundManager.Instance.gameObject.GetComponents<AudioSource>().First(a => a.loop);
-			s.AppendLine("bgm: " + (bgm.isPlaying ? bgm.clip.name : "none") + "  se: " + string.Join(" ", AudioSource.played.Select(c => c.name)));
+			s.AppendLine("bgm: " + Bgm() + "  se: " + string.Join(" ", AudioSource.played.Select(c => c.name)));
 		}
 		AudioSource.played.Clear();
 		s.Append(Advertisement.shownCount > 0 ? "an ad was shown\n" : "");
@@ -156,6 +163,11 @@ public static class Game {
 		s.Append(MeshExploder.explodeCount > 0 ? "the bike exploded\n" : "");
 		Advertisement.shownCount = AppCCloud.AdView.openCount = MeshExploder.explodeCount = 0;
 		return s.ToString();
+	}
+
+	public static string Bgm(){
+		AudioSource bgm = SoundManager.Instance.gameObject.GetComponents<AudioSource>().First(a => a.loop);
+		return bgm.isPlaying ? bgm.clip.name : "none";
 	}
 
 	static string Lane(float x){

@@ -31,7 +31,7 @@ public class JobTests : Play {
 		Assert.Equal(0.3f, AudioListener.volume, 3);
 		Assert.Equal("[Best Record]\n6000", Game.manage.titleRecord.text);
 		Assert.True(Game.manage.addSpdBtns[0].activeSelf);
-		Assert.Matches("^bgm[012]$", Bgm());
+		Assert.Matches("^bgm[012]$", Game.Bgm());
 	}
 
 	[Fact]
@@ -39,11 +39,11 @@ public class JobTests : Play {
 		Title();
 		Ok("start");
 		Assert.Equal(0.19f, Game.manage.matBuild1.GetColor("_Color").r);
-		Assert.Equal("none", Bgm());
+		Assert.Equal("none", Game.Bgm());
 		Game.Wait(2.5f);
 		Assert.Equal(1, varMan.gameState);
 		Assert.Contains("| Ready\n", Game.Screen());
-		Assert.Matches("^bgm[012]$", Bgm());
+		Assert.Matches("^bgm[012]$", Game.Bgm());
 		Game.Wait(3.5f);
 		Assert.Equal(2, varMan.gameState);
 		var spawned = Spawned(3);
@@ -64,7 +64,7 @@ public class JobTests : Play {
 		Assert.Equal(0.12f, Game.manage.matBuild1.GetColor("_Color").r);
 		Game.Wait(6);
 		Assert.Equal(90 + varMan.curretDist * 0.008f, varMan.curretSpd, 0.5f);
-		Assert.Matches("^bgm[345]$", Bgm());
+		Assert.Matches("^bgm[345]$", Game.Bgm());
 		Ok("left");
 		Assert.True(Player.transform.position.x < -1f);
 		Put("bonusPrefab", -1.3f, -1.5f);
@@ -313,14 +313,14 @@ public class JobTests : Play {
 	[Fact]
 	public void J18_ButtonsSoundAndTheMusicChangesForTheRun(){
 		Title();
-		Assert.Matches("^bgm[012]$", Bgm());
+		Assert.Matches("^bgm[012]$", Game.Bgm());
 		Ok("tutorial");
 		Assert.Equal("se0", Heard());
 		Ok("start");
 		Assert.Equal("se1", Heard());
-		Assert.Equal("none", Bgm());
+		Assert.Equal("none", Game.Bgm());
 		Game.Wait(3);
-		Assert.Matches("^bgm[012]$", Bgm());
+		Assert.Matches("^bgm[012]$", Game.Bgm());
 	}
 
 	[Fact]

@@ -65,11 +65,6 @@ public abstract class Play {
 		return se;
 	}
 
-	protected static string Bgm(){
-		AudioSource bgm = SoundManager.Instance.gameObject.GetComponents<AudioSource>().First(a => a.loop);
-		return bgm.isPlaying ? bgm.clip.name : "none";
-	}
-
 	// what gameManage spawns on the track in that time, in order
 	protected static List<GameObject> Spawned(float seconds){
 		List<GameObject> seen = new List<GameObject>();
