@@ -27,6 +27,7 @@ public class JobTests : Play {
 		Assert.True(Game.manage.moreAppBtns[1].activeSelf);
 		Assert.Equal("Low", Game.manage.configGraLabel.text);
 		Assert.False(Game.manage.sideObj[0].activeSelf);
+		Assert.False(Game.manage.effBloom.enabled || Game.manage.effBlur.enabled || Game.manage.effVignette.enabled);
 		Assert.Equal(0.9f, Camera.main.backgroundColor.r);
 		Assert.Equal(0.3f, AudioListener.volume, 3);
 		Assert.Equal("[Best Record]\n6000", Game.manage.titleRecord.text);
@@ -46,8 +47,10 @@ public class JobTests : Play {
 		Assert.Matches("^bgm[012]$", Game.Bgm());
 		Game.Wait(3.5f);
 		Assert.Equal(2, varMan.gameState);
+		int dist = varMan.curretDist;
 		var spawned = Spawned(3);
 		Assert.Equal(30 + varMan.curretDist * 0.008f, varMan.curretSpd, 0.5f);
+		Assert.InRange(varMan.curretDist - dist, 89, 96);
 		Assert.Matches("^0\\d{4}$", Game.manage.curretDistLabel.text);
 		Assert.NotEmpty(spawned);
 		Assert.All(spawned, o => Assert.Contains(o.name, new[]{"obstaclePrefab(Clone)", "bonusPrefab(Clone)"}));

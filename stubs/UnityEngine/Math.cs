@@ -97,7 +97,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public static int CeilToInt(float f){ return (int)Math.Ceiling(f); }
+		public static int FloorToInt(float f){ return (int)Math.Floor(f); }
 		public static float Clamp01(float value){ return Math.Max(0f, Math.Min(1f, value)); }
 	}
 

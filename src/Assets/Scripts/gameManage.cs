@@ -54,6 +54,7 @@ public class gameManage : MonoBehaviour {
 
     //COOLアイテム取得によるスピードあっぷ
     private float addSpd;
+    private float distRest; //1フレームに満たない距離の端数
     public GameObject[] addSpdBtns=new GameObject[2];
     public GameObject[] sublines = new GameObject[2];
 
@@ -130,7 +131,9 @@ public class gameManage : MonoBehaviour {
                     varMan.curretSpd=30+varMan.curretDist*0.008f+addSpd;
                 }
             }
-            varMan.curretDist+=Mathf.CeilToInt(varMan.curretSpd*Time.deltaTime);
+            distRest+=varMan.curretSpd*Time.deltaTime;
+            varMan.curretDist+=Mathf.FloorToInt(distRest);
+            distRest-=Mathf.FloorToInt(distRest);
             //メインゲージ演輪
             float tmpGageMap=1.3f-varMan.boostTimer;
                     if(tmpGageMap>1f){
@@ -369,6 +372,9 @@ public class gameManage : MonoBehaviour {
 				}
 				sideObj[0].SetActive(false);
                 sideObj[1].SetActive(false);
+				effBloom.enabled=false;
+				effBlur.enabled=false;
+				effVignette.enabled=false;
 				Camera.main.backgroundColor=new Color(0.9f,0.9f,0.9f);
 			}else if(varMan.graphicQuality==1){
 				if(varMan.gameLang==0){
@@ -589,6 +595,7 @@ public class gameManage : MonoBehaviour {
         }
         varMan.gameState=0;
         varMan.curretDist=0;
+        distRest=0;
         twTitle.PlayReverse();
     }
 
