@@ -75,10 +75,6 @@ namespace UnityEngine {
 			return components.OfType<T>().FirstOrDefault();
 		}
 
-		public Component GetComponent(Type type){
-			return components.FirstOrDefault(type.IsInstanceOfType);
-		}
-
 		public T[] GetComponents<T>(){
 			return components.OfType<T>().ToArray();
 		}

@@ -256,22 +256,22 @@ public class gameManage : MonoBehaviour {
 					tmpRand2=4;
 					numObjCount++;
 					tmpObj=Resources.Load("nums/A1000") as GameObject;
-					(tmpObj.GetComponent(typeof(TextMesh)) as TextMesh).text=""+1000;
+					tmpObj.GetComponent<TextMesh>().text=""+1000;
 				}else if(numObjCount==1&&varMan.curretDist>2300){
 					tmpRand2=4;
 					numObjCount++;
 					tmpObj=Resources.Load("nums/A1000") as GameObject;
-					(tmpObj.GetComponent(typeof(TextMesh)) as TextMesh).text=""+2500;
+					tmpObj.GetComponent<TextMesh>().text=""+2500;
 				}else if(numObjCount==2&&varMan.curretDist>4800){
 					tmpRand2=4;
 					numObjCount++;
 					tmpObj=Resources.Load("nums/A1000") as GameObject;
-					(tmpObj.GetComponent(typeof(TextMesh)) as TextMesh).text=""+5000;
+					tmpObj.GetComponent<TextMesh>().text=""+5000;
 				}else if(numObjCount==3&&varMan.curretDist>7300){
 					tmpRand2=4;
 					numObjCount++;
 					tmpObj=Resources.Load("nums/A1000") as GameObject;
-					(tmpObj.GetComponent(typeof(TextMesh)) as TextMesh).text=""+7500;
+					tmpObj.GetComponent<TextMesh>().text=""+7500;
 				}else if(numObjCount==4&&varMan.curretDist>9800){
 				    tmpRand2=4;
 					numObjCount++;
@@ -280,12 +280,12 @@ public class gameManage : MonoBehaviour {
                     }else{
                         tmpObj=Resources.Load("nums/A1000s") as GameObject;
                     }
-					(tmpObj.GetComponent(typeof(TextMesh)) as TextMesh).text=""+10000;
+					tmpObj.GetComponent<TextMesh>().text=""+10000;
 				}else if(numObjCount==5&&varMan.curretDist>14800){
 				    tmpRand2=4;
 					numObjCount++;
 					tmpObj=Resources.Load("nums/A1000") as GameObject;
-					(tmpObj.GetComponent(typeof(TextMesh)) as TextMesh).text=""+15000;
+					tmpObj.GetComponent<TextMesh>().text=""+15000;
 				}else if(numObjCount==6&&varMan.curretDist>19800){
 				    tmpRand2=4;
 					numObjCount++;
@@ -294,7 +294,7 @@ public class gameManage : MonoBehaviour {
                     }else{
                         tmpObj=Resources.Load("nums/A1000s") as GameObject;
                     }
-					(tmpObj.GetComponent(typeof(TextMesh)) as TextMesh).text=""+20000;
+					tmpObj.GetComponent<TextMesh>().text=""+20000;
 				}else if(numObjCount==7&&varMan.curretDist>29800){
 				    tmpRand2=4;
 					numObjCount++;
@@ -303,7 +303,7 @@ public class gameManage : MonoBehaviour {
                     }else{
                         tmpObj=Resources.Load("nums/A1000s") as GameObject;
                     }
-					(tmpObj.GetComponent(typeof(TextMesh)) as TextMesh).text=""+30000;
+					tmpObj.GetComponent<TextMesh>().text=""+30000;
 				}else if(numObjCount==8&&varMan.curretDist>39800){
 				    tmpRand2=4;
 					numObjCount++;
@@ -312,7 +312,7 @@ public class gameManage : MonoBehaviour {
                     }else{
                         tmpObj=Resources.Load("nums/A1000s") as GameObject;
                     }
-					(tmpObj.GetComponent(typeof(TextMesh)) as TextMesh).text=""+40000;
+					tmpObj.GetComponent<TextMesh>().text=""+40000;
 				}else if(numObjCount==9&&varMan.curretDist>49800){
 				    tmpRand2=4;
 					numObjCount++;
@@ -321,7 +321,7 @@ public class gameManage : MonoBehaviour {
                     }else{
                         tmpObj=Resources.Load("nums/A1000s") as GameObject;
                     }
-					(tmpObj.GetComponent(typeof(TextMesh)) as TextMesh).text=""+50000;
+					tmpObj.GetComponent<TextMesh>().text=""+50000;
 				}
                 if(tmpRand2 == 1){
                     Instantiate(tmpObj,new Vector3(-1.3f,0.48f,110),Quaternion.identity);
