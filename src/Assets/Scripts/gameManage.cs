@@ -134,7 +134,7 @@ public class gameManage : MonoBehaviour {
             distRest+=varMan.curretSpd*Time.deltaTime;
             varMan.curretDist+=Mathf.FloorToInt(distRest);
             distRest-=Mathf.FloorToInt(distRest);
-            //メインゲージ演輪
+            //メインゲージ演出
             float tmpGageMap=1.3f-varMan.boostTimer;
                     if(tmpGageMap>1f){
                         tmpGageMap=1;
