@@ -6,7 +6,7 @@ using Xunit;
 
 public class JobTests : Play {
 	[Fact]
-	public void J1_LanguageChoiceIsSavedAndLaterStartsGoStraightToMain(){
+	public void LanguageChoiceIsSavedAndLaterStartsGoStraightToMain(){
 		Game.Boot();
 		Assert.True(Game.language.containerLanguage.activeSelf);
 		Ok("en");
@@ -20,7 +20,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J2_TitleAppliesTheSavedSettingsAndRecord(){
+	public void TitleAppliesTheSavedSettingsAndRecord(){
 		Start(("stgs", "103"), ("score", "6000"));
 		Assert.Equal("", Game.manage.titleInfo.text);
 		Assert.False(Game.manage.moreAppBtns[0].activeSelf);
@@ -36,7 +36,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J3_NormalRunComesDownReadiesAndSpawnsOnTheLanes(){
+	public void NormalRunComesDownReadiesAndSpawnsOnTheLanes(){
 		Title();
 		Ok("start");
 		Assert.Equal(0.19f, Game.manage.matBuild1.GetColor("_Color").r);
@@ -58,7 +58,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J4_ExtremeRunIsFasterWithItsOwnColoursMusicAndGauge(){
+	public void ExtremeRunIsFasterWithItsOwnColoursMusicAndGauge(){
 		Start(("stgs", "012"), ("scoreEx", "1"));
 		Ok("ex");
 		Assert.True(varMan.extremeMode);
@@ -77,7 +77,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J5_SteeringHoldsTheLaneLeansTheBikeAndTakesDesktopKeys(){
+	public void SteeringHoldsTheLaneLeansTheBikeAndTakesDesktopKeys(){
 		Title();
 		Run();
 		Heard();
@@ -96,7 +96,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J6_CoolBoostAddsUpToFiftyWhileHeld(){
+	public void CoolBoostAddsUpToFiftyWhileHeld(){
 		Start(("stgs", "012"), ("score", "5000"));
 		Run();
 		Ok("cool");
@@ -108,7 +108,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J7_ItemBoostsInSlowMotionAndAnotherItemExtendsIt(){
+	public void ItemBoostsInSlowMotionAndAnotherItemExtendsIt(){
 		Title();
 		Run();
 		float before = varMan.curretSpd;
@@ -133,7 +133,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J8_BlockInTheLaneEndsTheRunAtTopSpeedAndKeepsTheRecord(){
+	public void BlockInTheLaneEndsTheRunAtTopSpeedAndKeepsTheRecord(){
 		Title();
 		Run();
 		Put("obstaclePrefab", 1.3f, -1.5f);
@@ -158,7 +158,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J9_RetryGoesBackToTheTitleAndClearsTheTrack(){
+	public void RetryGoesBackToTheTitleAndClearsTheTrack(){
 		Title();
 		Run();
 		Game.Wait(1);
@@ -173,7 +173,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J10_GraphicsSettingSwitchesSceneryAndEffects(){
+	public void GraphicsSettingSwitchesSceneryAndEffects(){
 		Title();
 		Ok("gfx-");
 		Assert.Equal("ひかえめ", Game.manage.configGraLabel.text);
@@ -190,7 +190,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J11_SoundSettingStaysWithinZeroToNine(){
+	public void SoundSettingStaysWithinZeroToNine(){
 		Title();
 		for(int i = 0; i < 5; i++){
 			Ok("snd+");
@@ -205,7 +205,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J12_SavedSettingsAreAppliedAtTheNextStart(){
+	public void SavedSettingsAreAppliedAtTheNextStart(){
 		Title("en");
 		Ok("gfx+");
 		Ok("snd-");
@@ -218,7 +218,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J13_TutorialShowsFourPanelsInTurnThenCloses(){
+	public void TutorialShowsFourPanelsInTurnThenCloses(){
 		Title();
 		for(int i = 0; i < 4; i++){
 			Ok("tutorial");
@@ -230,7 +230,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J14_DesignWindowWrapsAndAnOwnedDesignIsUsedInRuns(){
+	public void DesignWindowWrapsAndAnOwnedDesignIsUsedInRuns(){
 		Start(("stgs", "012"), ("o2", "1"));
 		Ok("design");
 		Assert.Equal("[いつもの]", Game.manage.designTitle.text);
@@ -258,7 +258,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J15_PurchaseAnswersUnpaid(){
+	public void PurchaseAnswersUnpaid(){
 		Title();
 		Ok("design");
 		Ok("next");
@@ -271,7 +271,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J15_PaidPurchaseUnlocksTheDesignAndIsLoadedAtTheNextStart(){
+	public void PaidPurchaseUnlocksTheDesignAndIsLoadedAtTheNextStart(){
 		Title();
 		StoreInventory.marketPays = true;
 		Ok("design");
@@ -285,7 +285,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J16_RestoreUnlocksOwnedDesignsAndBalancesAreCheckedFourTimes(){
+	public void RestoreUnlocksOwnedDesignsAndBalancesAreCheckedFourTimes(){
 		Title();
 		Ok("design");
 		Ok("restore");
@@ -304,7 +304,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J17_OtherAppsOpenAppCForAJapanesePlayerOnAndroid(){
+	public void OtherAppsOpenAppCForAJapanesePlayerOnAndroid(){
 		Title();
 		Ok("apps");
 		Assert.Equal(1, AppCCloud.AdView.openCount);
@@ -314,7 +314,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J18_ButtonsSoundAndTheMusicChangesForTheRun(){
+	public void ButtonsSoundAndTheMusicChangesForTheRun(){
 		Title();
 		Assert.Matches("^bgm[012]$", Game.Bgm());
 		Ok("tutorial");
@@ -327,7 +327,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J19_SceneryComesTowardTheBikeAndSpawnedObjectsGo(){
+	public void SceneryComesTowardTheBikeAndSpawnedObjectsGo(){
 		Title();
 		Run();
 		Transform side = Game.manage.sideObj[1].transform;
