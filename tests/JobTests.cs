@@ -1,4 +1,4 @@
-// One short test a job of ../shared/JOBS.md, played from the start as a player would.
+// One short test for each thing the game does, played from the start as a player would.
 using System.Linq;
 using Soomla.Store;
 using UnityEngine;
