@@ -132,8 +132,9 @@ public class gameManage : MonoBehaviour {
                 }
             }
             distRest+=varMan.curretSpd*Time.deltaTime;
-            varMan.curretDist+=Mathf.FloorToInt(distRest);
-            distRest-=Mathf.FloorToInt(distRest);
+            int tmpAddDist=Mathf.FloorToInt(distRest);
+            varMan.curretDist+=tmpAddDist;
+            distRest-=tmpAddDist;
             //メインゲージ演出
             float tmpGageMap=1.3f-varMan.boostTimer;
                     if(tmpGageMap>1f){
